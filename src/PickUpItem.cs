@@ -79,9 +79,9 @@ public class PickUpItem : MonoBehaviour
             //オブジェクトの位置と自分の位置の差分
             var targetVec = (col.transform.position - transform.position).normalized;
             //キャラクターの前方向ベクトルと正規化した対象ベクトルとの内積
-            float dot = Vector2.Dot(transform.forward, new Vector2(targetVec.x, targetVec.z));
-            // Maps the dot product from -1..1 to 0..180; half of it is compared with pickupAngle.
-            float pickupDirAngle = (dot + 1) * 90;
+            float dot = Vector2.Dot(new Vector2(transform.forward.x, transform.forward.z), new Vector2(targetVec.x, targetVec.z));
+            // Maps the dot product from ahead 1..behind -1 to 0..180; half of it is compared with pickupAngle.
+            float pickupDirAngle = (1 - dot) * 90;
             if (pickupDirAngle * 0.5f > pickupAngle)
             {
                 continue;
@@ -103,12 +103,8 @@ public class PickUpItem : MonoBehaviour
                 minObj = col;
                 minItem = item;
             }
-
-            // Returning inside the loop means only the first collider that passes the angle test
-            // is considered.
-            return minItem;
         }
-        return null;
+        return minItem;
     }
 
     /// <summary>
