@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 
 public static class Scenes
 {
-    public const int ItemLayer = 8;
+    const int ItemLayer = 8;
     static readonly List<GameObject> built = new List<GameObject>();
     static readonly Vector3[] starts = { new Vector3(-4, 0, 0), new Vector3(4, 0, 0), new Vector3(0, 0, 4), new Vector3(0, 0, -4) };
     static readonly Vector3[] itemSpots = { new Vector3(-2, 0, 0), new Vector3(2, 0, 3), new Vector3(-2, 0, -3) };
