@@ -7,8 +7,8 @@ using UnityEngine.SceneManagement;
 public class title : MonoBehaviour
 {
     public Camera overlook;
-    public Vector2 lastAngle;
-    public Vector2 dir = new Vector3(0, 0, 0);
+    public Vector3 lastAngle;
+    public Vector3 dir = new Vector3(0, 0, 0);
 
     // Start is called before the first frame update
     void Start()
@@ -25,7 +25,8 @@ public class title : MonoBehaviour
     {
         overlook.transform.Translate(0, 0, 0);
         lastAngle = overlook.transform.localEulerAngles;
-        // Adds 0.5 degrees of yaw each physics step.
+        // Adds 0.5 degrees of yaw each physics step, keeping pitch and roll.
+        dir = lastAngle;
         dir.y = lastAngle.y+0.5f;
         overlook.transform.localEulerAngles = dir;
     }

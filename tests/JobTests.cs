@@ -49,9 +49,10 @@ public class JobTests
     {
         Load("title");
         var camera = Scenes.Find("overlook").transform;
-        var yaw = camera.localEulerAngles.y;
+        camera.localEulerAngles = new Vector3(30, 0, 0);
         Scenes.Run(10);
-        Assert.Equal(yaw + 5, camera.localEulerAngles.y, 2);
+        Assert.Equal(5, camera.localEulerAngles.y, 2);
+        Assert.Equal(30, camera.localEulerAngles.x, 2);
     }
 
     [Fact]
