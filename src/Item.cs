@@ -17,7 +17,6 @@ public enum ItemState
 /// </summary>
 public class Item : MonoBehaviour
 {
-    GameObject itemObjct;
     Rigidbody itemRigidbody;
     Collider itemCollider;
     ItemMove itemMove;
@@ -29,7 +28,6 @@ public class Item : MonoBehaviour
 
     void Awake()
     {
-        itemObjct = gameObject;
         itemRigidbody = gameObject.GetComponent<Rigidbody>();
         itemCollider = gameObject.GetComponent<Collider>();
         itemMove = gameObject.GetComponent<ItemMove>();

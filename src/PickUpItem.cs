@@ -67,7 +67,6 @@ public class PickUpItem : MonoBehaviour
 
         //自分の周囲にあるアイテムの中で最も近いアイテムを特定
         float distance = Mathf.Infinity;
-        Collider minObj = cols.Length == 0 ? null : cols[0];
         Item minItem = null;
 
         foreach (Collider col in cols)
@@ -100,7 +99,6 @@ public class PickUpItem : MonoBehaviour
             if (d < distance)
             {
                 distance = d;
-                minObj = col;
                 minItem = item;
             }
         }
