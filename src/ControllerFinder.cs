@@ -115,9 +115,6 @@ public class ControllerFinder : MonoBehaviour
     /// </summary>
     public bool[] GetJoinPlayerList()
     {
-        bool[] list = new bool[4];
-        list = PlayerJoin;
-
-        return list;
+        return PlayerJoin;
     }
 }
