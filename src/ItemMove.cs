@@ -9,7 +9,7 @@ using UnityEngine;
 public class ItemMove : MonoBehaviour
 {
     Item item;
-    Rigidbody Cube;
+    Rigidbody itemRigidbody;
     [Space(5)]
     [SerializeField]
     AnimationCurve moveLerp;
@@ -19,7 +19,7 @@ public class ItemMove : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        Cube = GetComponent<Rigidbody>();
+        itemRigidbody = GetComponent<Rigidbody>();
         item = GetComponent<Item>();
     }
 
@@ -40,7 +40,7 @@ public class ItemMove : MonoBehaviour
             time += Time.deltaTime;
             float lerp = moveLerp.Evaluate(time / movetime);
             // Steps are per frame, not scaled by deltaTime, so distance depends on frame rate.
-            Cube.MovePosition(transform.position + (transform.forward * speed) * lerp);
+            itemRigidbody.MovePosition(transform.position + (transform.forward * speed) * lerp);
             yield return null;
 
         }
@@ -62,13 +62,13 @@ public class ItemMove : MonoBehaviour
             return;
         }
 
-        foreach (var item in other.contacts)
+        foreach (var contact in other.contacts)
         {
             //このプログラムが付いているあたり判定の場合
-            if (item.thisCollider.name == this.name)
+            if (contact.thisCollider.name == this.name)
             {
                 //Y成分を除いた法線を求める
-                normal = Vector3.Scale(item.normal, new Vector3(1.0f, 0.0f, 1.0f));
+                normal = Vector3.Scale(contact.normal, new Vector3(1.0f, 0.0f, 1.0f));
             }
         }
 
