@@ -51,13 +51,13 @@ public class GameResultManager : MonoBehaviour
     /// </summary>
     public bool DeadCheck()
     {
-        int ptn = 0;
+        int aliveCount = 0;
         for(int i = 0;i < playerMaxNum;i++)
         {
             if (playerInfos[i].isDead == false)
-                ptn++;
+                aliveCount++;
 
-            if (ptn >= 2)
+            if (aliveCount >= 2)
                 return false;
 
         }
